@@ -344,6 +344,8 @@ namespace Shared
             set
             {
                 base.Width = value;
+                RefreshScrollWidth();
+                ReLocation();
             }
 
             get => base.Width;

@@ -1,0 +1,13 @@
+namespace Shared
+{
+    /// <summary>
+    /// 触摸事件的动作
+    /// </summary>
+    public enum EventActions
+    {
+        Down,
+        Move,
+        Up,
+        Cancel
+    }
+}
