@@ -51,16 +51,16 @@ public class HorizontalPagesTests
     public void PageIndexScrollsToThePageAndTurnsItsNeighbours()
     {
         AddPages(4);
-        pages.TransformAngle = 30;
+        pages.TransformAngle = 90;
         pages.PageIndex = 2;
         pages.PageIndex = 2;
 
         Assert.Equal(new[] { 2 }, pageChanges);
         Assert.Equal(2 * 324, ScrollView.ContentOffset.X);
         // A turn about the y axis by a puts -sin(a) in M13.
-        Assert.Equal(-0.5f, ScrollView.Subviews[1].Layer.Transform.Matrix.M13, 3);
+        Assert.Equal(-1f, ScrollView.Subviews[1].Layer.Transform.Matrix.M13, 3);
         Assert.Equal(0f, ScrollView.Subviews[2].Layer.Transform.Matrix.M13, 3);
-        Assert.Equal(0.5f, ScrollView.Subviews[3].Layer.Transform.Matrix.M13, 3);
+        Assert.Equal(1f, ScrollView.Subviews[3].Layer.Transform.Matrix.M13, 3);
     }
 
     [Fact]

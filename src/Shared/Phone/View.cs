@@ -30,45 +30,25 @@ namespace Shared
 
         public virtual int X
         {
-            set
-            {
-                CGRect frame = RealView.Frame;
-                frame.X = value;
-                RealView.Frame = frame;
-            }
+            set => RealView.Frame = RealView.Frame with { X = value };
             get => (int)RealView.Frame.X;
         }
 
         public virtual int Y
         {
-            set
-            {
-                CGRect frame = RealView.Frame;
-                frame.Y = value;
-                RealView.Frame = frame;
-            }
+            set => RealView.Frame = RealView.Frame with { Y = value };
             get => (int)RealView.Frame.Y;
         }
 
         public virtual int Width
         {
-            set
-            {
-                CGRect frame = RealView.Frame;
-                frame.Width = value;
-                RealView.Frame = frame;
-            }
+            set => RealView.Frame = RealView.Frame with { Width = value };
             get => (int)RealView.Frame.Width;
         }
 
         public virtual int Height
         {
-            set
-            {
-                CGRect frame = RealView.Frame;
-                frame.Height = value;
-                RealView.Frame = frame;
-            }
+            set => RealView.Frame = RealView.Frame with { Height = value };
             get => (int)RealView.Frame.Height;
         }
     }
