@@ -25,7 +25,7 @@ namespace Shared
                 //scroll後
                 DecelerationStarted += (object s, EventArgs e) =>
                 {
-                    int index = Convert.ToInt32((double)((s as MyHorizontalPages).ContentOffset.X / (nfloat)(this.HorizontalPages.mScrollWidth)));
+                    int index = Convert.ToInt32((double)((s as MyHorizontalPages).ContentOffset.X / this.HorizontalPages.mScrollWidth));
                     this.HorizontalPages.PageIndex = index;
                 };
 
@@ -35,7 +35,7 @@ namespace Shared
 
                     if (!e.Decelerate)
                     {
-                        int index = Convert.ToInt32((double)(scrollView.ContentOffset.X / (nfloat)(this.HorizontalPages.mScrollWidth)));
+                        int index = Convert.ToInt32((double)(scrollView.ContentOffset.X / this.HorizontalPages.mScrollWidth));
                         this.HorizontalPages.PageIndex = index;
                     }
                 };
